@@ -25,6 +25,7 @@ public static class Program
 			if (args[a] == "seed") UnityEngine.Random.InitState(int.Parse(args[a + 1]));
 		}
 		Load();
+		Print();
 		string line;
 		while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
 		{
@@ -50,7 +51,6 @@ public static class Program
 		if (cloudBook != null) Scenes.Cloud(cloudBook);
 		else Scenes.Game();
 		Engine.Frame(Step);
-		Print();
 	}
 
 	static void Run(string[] w)
