@@ -162,7 +162,7 @@ public static class Scenes
 			tm.truckContainer = new TruckManager.TruckInfo
 			{
 				idTruck = t, startAcceleration = 5 + t, startSpeed = 60 + 10 * t, startHealth = 100, startFuel = 100,
-				level = 1, xpMax = 500, plp = new[] { gc.hp, gc.fu, gc.sp, gc.ac }
+				maxHealth = 100, currentHealth = 100, fuelMax = 100, fuelCurrent = 100, level = 1, xpMax = 500, plp = new[] { gc.hp, gc.fu, gc.sp, gc.ac }
 			};
 			tm.textConteiner = texts;
 			tm.imageConteiner = images;

@@ -28,7 +28,7 @@ public class AI : MonoBehaviour
     {
         if (curNode == null)
         {
-            FindStartNode();
+            curNode = FindStartNode();
         }
     }
 

@@ -218,6 +218,8 @@ public class GControler : MonoBehaviour {
         PlayerPrefs.SetInt("lvlFuel" , stats.lvlFuel);
         PlayerPrefs.SetInt("lvlSpeed" , stats.lvlSpeed);
         PlayerPrefs.SetInt("lvlAcceleration" , stats.lvlAcceleration);
+        PlayerPrefs.SetInt("Speed" + idTruck, stats.lvlSpeed);
+        PlayerPrefs.SetInt("Brake" + idTruck, stats.lvlAcceleration);
 		PlayerPrefs.SetInt ("idTruck" , idTruck);
 
         PlayerPrefs.SetFloat("pos.x", truckChanger[idTruck].transform.position.x);
@@ -366,13 +368,15 @@ public class GControler : MonoBehaviour {
 			if (trShop.truckShop [trShop.i].Price > 0) {
 				boughtTruck++;
 			}
-            // The mission id and destination are copied before dismis() and written back onto
-            // truckChanger[idTruck] afterwards.
+            // The mission id and destination are copied before dismis() and written onto the bought
+            // truck, truckChanger[idTruck], afterwards.
             missidRemember = truckChanger[idTruck].GetComponent<TruckManager>().truckContainer.misId;
             money -= trShop.truckShop [trShop.i].Price;
 			trShop.truckShop [trShop.i].Price = 0;
 			int buffCity = truckChanger[idTruck].GetComponent<TruckManager> ().finishCity;
 			int bufTrhuck = idTruck;
+			idTruck = trShop.i;
+			PlayerPrefs.SetInt("Owned" + idTruck, 1);
             if(truckChanger [bufTrhuck].GetComponent<TruckManager> ().truckContainer.missionTaked){dismis();
 				truckChanger [idTruck].GetComponent<TruckManager> ().finishCity = buffCity;
 				truckChanger[idTruck].GetComponent<TruckManager> ().misCube [truckChanger[idTruck].GetComponent<TruckManager> ().finishCity - 1].gameObject.SetActive(true);
@@ -385,9 +389,11 @@ public class GControler : MonoBehaviour {
 	}
 	public void missionFaild(){
 		mf.failed = true;
+		mf.gameObject.SetActive(true);
         GBNHZshow.Instance.Show("lose");
     }
 	public void dismis(){
+		truckChanger[idTruck].GetComponent<TruckManager>().dissmis();
 	}
 	/// <summary>
 	/// Clears the saved pose so Rescue falls back to its default coordinates, then reloads scene 1.

@@ -34,8 +34,8 @@ public class Map : MonoBehaviour {
     }
 
     /// <summary>
-    /// The sprite argument is not applied here; the marker is a copy of objOnMap parented under
-    /// BackGround so it scrolls with the map.
+    /// The marker is a copy of objOnMap showing the sprite, parented under BackGround so it scrolls
+    /// with the map.
     /// </summary>
     public void AddNew(GameObject _worldGO, Sprite _sprite) {
         ObjectOnTheMap o = new ObjectOnTheMap();
@@ -43,6 +43,7 @@ public class Map : MonoBehaviour {
         o.WorldTr = _worldGO.transform;
         o.MapGO = Instantiate(objOnMap);
         o.MapTr = o.MapGO.GetComponent<RectTransform>();
+        o.MapGO.GetComponent<UnityEngine.UI.Image>().sprite = _sprite;
         o.MapTr.SetParent(BackGround.transform);
         objectsOnTheMap.Add(o);
     }

@@ -284,7 +284,7 @@ namespace UnityEngine
 			var read = new Dictionary<string, object>();
 			if (file == null || !File.Exists(file)) return read;
 			foreach (string[] p in File.ReadAllLines(file).Select(l => l.Split('\t')).Where(p => p.Length == 3))
-				read[p[1]] = p[0] == "i" ? int.Parse(p[2], CultureInfo.InvariantCulture) : float.Parse(p[2], CultureInfo.InvariantCulture);
+				read[p[1]] = p[0] == "i" ? (object)int.Parse(p[2], CultureInfo.InvariantCulture) : float.Parse(p[2], CultureInfo.InvariantCulture);
 			return read;
 		}
 
