@@ -443,7 +443,7 @@ public class GControler : MonoBehaviour {
 		}
 		truckChanger [idTruck].GetComponent<TruckManager>().deathWindow.SetActive (false);
 		truckChanger [idTruck].transform.position = new Vector3 (truckChanger[idTruck].transform.position.x, truckChanger[idTruck].transform.position.y + 2, truckChanger[idTruck].transform.position.z);
-        truckChanger[idTruck].transform.rotation = Quaternion.Euler(new Vector3(0, truckChanger[idTruck].transform.rotation.y + 180, 0));
+        truckChanger[idTruck].transform.rotation = Quaternion.Euler(new Vector3(0, truckChanger[idTruck].transform.eulerAngles.y + 180, 0));
         // Each removed traffic car lowers its spawner's count.
         GameObject[] allcars = GameObject.FindGameObjectsWithTag("car");
         foreach (GameObject car in allcars){
@@ -460,6 +460,7 @@ public class GControler : MonoBehaviour {
 	public void Rescue(){
 		GameObject[] allcars = GameObject.FindGameObjectsWithTag("car");
 		foreach (GameObject car in allcars){
+			car.GetComponent<Car>().spawner.currentCountBot--;
 			Destroy(car);
 		}
 		loading.GetComponent<loadingTimer> ().timer = 2;

@@ -44,7 +44,7 @@ public class flashBar : MonoBehaviour
             else
             {
                 timer -= Time.deltaTime;
-                thisIm.color = Color.Lerp(colorFlash, startColor , timer / .6f);
+                thisIm.color = Color.Lerp(startColor, colorFlash, timer / .6f);
                 if (timer <= 0f)
                 {
                     up = true;

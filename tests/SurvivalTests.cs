@@ -14,8 +14,10 @@ public class SurvivalTests : GameTest
 		Assert.Equal(0, Time.timeScale);
 
 		var spawner = Object.FindObjectOfType<spawnbotonwp>();
+		Truck.transform.eulerAngles = new Vector3(0, 90, 0);
 		Engine.PressKey(KeyCode.Alpha0);
 		Frames(1);
+		Assert.Equal(270, Truck.transform.eulerAngles.y, 0.01);
 		Assert.False(Tm.deathWindow.activeSelf);
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal((100f, 100f), (Tm.truckContainer.fuelCurrent, Tm.truckContainer.currentHealth));
@@ -39,7 +41,10 @@ public class SurvivalTests : GameTest
 		Assert.True(Tm.deathWindow.activeSelf);
 		Assert.Equal("lose", GBNHZshow.Instance.asked.Last());
 
+		var spawner = Object.FindObjectOfType<spawnbotonwp>();
+		Assert.True(spawner.currentCountBot > 0);
 		Gc.Rescue();
+		Assert.Equal(0, spawner.currentCountBot);
 		// With no saved pose, the default one.
 		Assert.Equal(-48.59, Truck.transform.position.y, 0.01);
 		Assert.Equal(375.5, Truck.transform.position.z, 0.01);
