@@ -83,18 +83,18 @@ public class AI : MonoBehaviour
     public GameObject FindStartNode()
     {
         GameObject point = gameObject;
-        GameObject[] objArray = GameObject.FindGameObjectsWithTag("WP");
+        GameObject[] waypoints = GameObject.FindGameObjectsWithTag("WP");
         float curDist = Mathf.Infinity;
         Vector3 position = transform.position;
-        foreach (GameObject obj in objArray)
+        foreach (GameObject obj in waypoints)
         {
             // Squared distances keep the same ordering as real distances and avoid the square
             // root.
-            float num2 = (obj.transform.position - position).sqrMagnitude;
-            if (num2 < curDist)
+            float sqrDist = (obj.transform.position - position).sqrMagnitude;
+            if (sqrDist < curDist)
             {
                 point = obj;
-                curDist = num2;
+                curDist = sqrDist;
             }
         }
         return point;

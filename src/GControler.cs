@@ -111,11 +111,11 @@ public class GControler : MonoBehaviour {
 		// trucks, a roll of 0–24 picks the first and 25–99 picks the second.
 		if (PlayerPrefs.GetInt("NewTruck", -1) == -1) {
 			int rndIdTruck = Random.Range (0, 100);
-			float chabce = 0;
+			float chance = 0;
             
 			for (int a = 0; a < ownedTrucks.Count; a++) {
-				chabce += chanceTable [ownedTrucks.Count - 1, a];
-				if (rndIdTruck < chabce) {
+				chance += chanceTable [ownedTrucks.Count - 1, a];
+				if (rndIdTruck < chance) {
 					idTruck = ownedTrucks[a];
 					break;
 				}
@@ -254,9 +254,9 @@ public class GControler : MonoBehaviour {
         // deactivated, so the selected truck reappears there. If none is active, no pose changes.
         foreach(GameObject truck in truckChanger){
             if(truck.activeInHierarchy){
-				foreach(GameObject trucko in truckChanger){
-					trucko.transform.position = truck.transform.position;
-					trucko.transform.rotation = truck.transform.rotation;
+				foreach(GameObject eachTruck in truckChanger){
+					eachTruck.transform.position = truck.transform.position;
+					eachTruck.transform.rotation = truck.transform.rotation;
 				}
             }
             truck.SetActive(false);
@@ -272,10 +272,10 @@ public class GControler : MonoBehaviour {
         }
         missionSearch(0);
     }
-    public void PauseUnpause(int timSS){
-        // timSS is used directly as the time scale: 0 pauses and 1 resumes.
-        Time.timeScale = timSS;
-        if(timSS == 0){
+    public void PauseUnpause(int timeScale){
+        // timeScale is used directly as Time.timeScale: 0 pauses and 1 resumes.
+        Time.timeScale = timeScale;
+        if(timeScale == 0){
             truckChanger [idTruck].GetComponent<RCCCarControllerV2>().steeringWheelTexture = null;
         }else{
 			truckChanger [idTruck].GetComponent<RCCCarControllerV2>().steeringWheelTexture = steer;
@@ -297,29 +297,29 @@ public class GControler : MonoBehaviour {
 	}
 
 	public Text failText;
-	public void TextShow(string tt, Color cl){
+	public void TextShow(string text, Color color){
 		failText.gameObject.SetActive (true);
-		failText.text = tt;
-		failText.color = cl;
+		failText.text = text;
+		failText.color = color;
 	}
 
     /// <summary>
     /// 1 selects accelerometer steering, 2 the steering wheel, and 3 neither. Any other value
     /// changes nothing.
     /// </summary>
-    public void ChangeControl(int cco)
+    public void ChangeControl(int control)
     {
-        if (cco == 1)
+        if (control == 1)
         {
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().useAccelerometerForSteer = true;
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().steeringWheelControl = false;
         }
-        if (cco == 2)
+        if (control == 2)
         {
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().useAccelerometerForSteer = false;
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().steeringWheelControl = true;
         }
-        if (cco == 3)
+        if (control == 3)
         {
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().useAccelerometerForSteer = false;
             truckChanger[idTruck].GetComponent<RCCCarControllerV2>().steeringWheelControl = false;
@@ -352,9 +352,9 @@ public class GControler : MonoBehaviour {
 	public void upgStats(int idstat){
         truckChanger[idTruck].GetComponent<TruckManager>().Upgrade(idstat);
 	}
-	public void reSpawn(bool isduel){
+	public void reSpawn(bool fuel){
 
-        truckChanger[idTruck].GetComponent<TruckManager>().ReSpawn(isduel);
+        truckChanger[idTruck].GetComponent<TruckManager>().ReSpawn(fuel);
     }
 
 	public void lightChanger(){
@@ -374,10 +374,10 @@ public class GControler : MonoBehaviour {
             money -= trShop.truckShop [trShop.i].Price;
 			trShop.truckShop [trShop.i].Price = 0;
 			int buffCity = truckChanger[idTruck].GetComponent<TruckManager> ().finishCity;
-			int bufTrhuck = idTruck;
+			int buffTruck = idTruck;
 			idTruck = trShop.i;
 			PlayerPrefs.SetInt("Owned" + idTruck, 1);
-            if(truckChanger [bufTrhuck].GetComponent<TruckManager> ().truckContainer.missionTaked){dismis();
+            if(truckChanger [buffTruck].GetComponent<TruckManager> ().truckContainer.missionTaked){dismis();
 				truckChanger [idTruck].GetComponent<TruckManager> ().finishCity = buffCity;
 				truckChanger[idTruck].GetComponent<TruckManager> ().misCube [truckChanger[idTruck].GetComponent<TruckManager> ().finishCity - 1].gameObject.SetActive(true);
 				truckChanger[idTruck].GetComponent<TruckManager> ().truckContainer.misId = missidRemember;

@@ -9,9 +9,9 @@ public class TestActivator : MonoBehaviour
     /// </summary>
     private void Start()
     {
-        foreach (var gameObject in testGameObjects)
+        foreach (var testObject in testGameObjects)
         {
-            gameObject.SetActive(false);
+            testObject.SetActive(false);
         }
     }
 }

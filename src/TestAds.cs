@@ -37,10 +37,10 @@ public class TestAds : MonoBehaviour
         loadingPanel.SetActive(false);
     }
 
-    void OnLoad(string id, bool succsess)
+    void OnLoad(string id, bool success)
     {
         // A callback for a different book id also falls into the failure branch below.
-        if (succsess && id == bookId)
+        if (success && id == bookId)
         {
             CharInfo[] chars = GBNCloud.ReadSheet<CharInfo>(bookId, "characters");
             charText.text = string.Empty;
