@@ -11,7 +11,7 @@ public class CreateCubes: MonoBehaviour {
     public GameObject wpPrefab;   
  
     public void CreateCube () {  
-        GameObject point = Instantiate(wpPrefab, transform.position, transform.rotation) as GameObject; 
+        GameObject point = Instantiate(wpPrefab, transform.position, transform.rotation); 
         point.transform.parent = transform.parent;  
         GetComponent<WP>().next_wps[0] = point.transform;
         point.name = "Node";  

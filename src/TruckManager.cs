@@ -210,7 +210,7 @@ public class TruckManager : MonoBehaviour
         if (fineBool)
         {
             // The meter fills as 1 - timer / 10: timer 10 shows empty, timer 0 shows full.
-            fineFulles.fillAmount = timer / 10 * -1 + 1;
+            fineFulles.fillAmount = 1 - timer / 10;
             // At speed 61 or more the countdown runs; reaching zero restarts it at 10.
             if (GetComponent<RCCCarControllerV2>().speed >= 61)
             {
@@ -538,7 +538,7 @@ public class TruckManager : MonoBehaviour
     public void MissionSearch(int id)
     {
         GControler.Instance.isNewPoint = false;
-        distToCube = 9.999999e+6f;
+        distToCube = 9999999f;
         GControler.Instance.isADS = false;
 
         // Needs at least 12 cubes. Each cube closer than the best so far hides all cubes and

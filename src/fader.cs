@@ -24,7 +24,7 @@ public class fader : MonoBehaviour
             damage = false;
         }
 
-            thisImage.color = Color.Lerp(thisImage.color,new Color(1,0,0,0),fadeTime*-1+1);
+            thisImage.color = Color.Lerp(thisImage.color,new Color(1,0,0,0),1 - fadeTime);
         }
     }
 
